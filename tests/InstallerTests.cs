@@ -21,7 +21,7 @@ public class InstallerTests
         string appPath = NewAppPath(), app = Path.GetDirectoryName(appPath);
         string common = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Mirabex.AdminGUI", "Settings", "Configuration.xml");
         File.Delete(common);
-        var installer = new AuthGateway.Setup.ServiceConfig.ServiceConfigInstaller { Context = Context(appPath) };
+        var installer = new AuthGateway.Setup.ServiceConfig.ServiceConfigInstaller { Context = Context(appPath + Path.DirectorySeparatorChar) };
 
         Drive(() => installer.Install(new Hashtable()), Ok(WithoutCloudSms));
 

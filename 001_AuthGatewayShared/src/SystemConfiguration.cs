@@ -14,7 +14,7 @@ namespace AuthGateway.Shared
 
         public SystemConfiguration(string appPath, string folder)
         {
-            file = Path.Combine(Directory.GetParent(appPath).FullName, folder, "Configuration.xml");
+            file = Path.Combine(Directory.GetParent(appPath.TrimEnd(Path.DirectorySeparatorChar)).FullName, folder, "Configuration.xml");
         }
 
         /// <summary>

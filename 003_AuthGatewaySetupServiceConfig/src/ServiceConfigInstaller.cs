@@ -83,7 +83,7 @@ namespace AuthGateway.Setup.ServiceConfig
             // SettingsPublic is a sibling of the application folder. For example, an AppPath of
             // C:\App\Bin\ gives C:\App\SettingsPublic. The trim stops a trailing separator from
             // doubling.
-            string settingsPublicDir = Directory.GetParent(featuresToInstall.AppPath).FullName.TrimEnd(Path.DirectorySeparatorChar) + @"\SettingsPublic";
+            string settingsPublicDir = Directory.GetParent(featuresToInstall.AppPath.TrimEnd(Path.DirectorySeparatorChar)).FullName.TrimEnd(Path.DirectorySeparatorChar) + @"\SettingsPublic";
 
 
             if (!Directory.Exists(settingsDir))
