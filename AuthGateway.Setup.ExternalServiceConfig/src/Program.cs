@@ -16,7 +16,7 @@ namespace AuthGateway.Setup.ExternalServiceConfig {
             // Run on its own, the form uses the executable's folder as the app path and treats
             // every optional part as selected.
             InstallFeatures installFeatures = new InstallFeatures() {
-                AppPath = Application.StartupPath.ToString(),
+                AppPath = Application.StartupPath,
                 AuthEngineInstall = true,
                 CloudSMSInstall = true,
                 OathCalcInstall = true,

@@ -20,7 +20,7 @@ namespace AuthGateway.Setup.ServiceConfig
             Application.SetCompatibleTextRenderingDefault(false);
 
             InstallFeatures featuresToInstall = new InstallFeatures();
-            featuresToInstall.AppPath = Application.StartupPath.ToString();
+            featuresToInstall.AppPath = Application.StartupPath;
             // Cloud SMS is left off here, while the installer takes it from plsms.
             featuresToInstall.AuthEngineInstall = true;
             featuresToInstall.CloudSMSInstall = false;
